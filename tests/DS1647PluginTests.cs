@@ -39,6 +39,14 @@ namespace torneTec.Hcs.HWSystem.Plugin.DS1647.Tests
         }
 
         [Fact]
+        public void HostFindsThePluginByItsAttributeAndItNeedsHostVersion22()
+        {
+            Type type = Assert.Single(typeof(DS1647Plugin).Assembly.GetTypes(),
+                item => item.GetCustomAttributes(typeof(HWSystemPluginAttribute), false).Length > 0);
+            Assert.Equal("2.2", ((IHWModulePlugin)Activator.CreateInstance(type)).RequiredVersion);
+        }
+
+        [Fact]
         public void InitConfigElementBuildsChannelsPortsParametersAndVersionsOnce()
         {
             ModuleBlock block = NewBlock(false);
@@ -186,6 +194,8 @@ namespace torneTec.Hcs.HWSystem.Plugin.DS1647.Tests
             Assert.Same(limit, block.Properties.GetValue("Mounting Parameters\\Temperature Limit"));
             Assert.Equal(100.0, limit.Value);
 
+            block.Properties.GetValue("Variant").Value = 2u;
+            Assert.Empty(this.plugin.GetMountingParameterMemory(block.Properties));
             block.Properties.Remove(block.Properties.GetValue("Variant"));
             Assert.Null(this.plugin.GetMountingParameterMemory(block.Properties));
         }
