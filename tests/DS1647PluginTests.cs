@@ -1,6 +1,9 @@
 using System;
+using System.Collections;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Resources;
 using torneTec.HostCoreServer;
 using torneTec.HostCoreServer.HWSystem;
 using torneTec.HostCoreServer.HWSystem.Plugin;
@@ -107,6 +110,24 @@ namespace torneTec.Hcs.HWSystem.Plugin.DS1647.Tests
             Assert.Null(block.ConfigData.GetNode("Channel 2\\Digital Out 2"));
             Assert.Equal(2u, ((IConsistentSignalInversionAccess)rear.GetValue("Inversion")).SlotPinNumber);
             Assert.Equal("Front connector pin of channel 2", block.ConfigData.GetNode("Channel 2\\Pin 2").Description);
+
+            // A single unit text for a channel's name leaves its ports and parameters in the one channel node.
+            string folder = Directory.CreateTempSubdirectory().FullName;
+            using (ResourceWriter writer = new ResourceWriter(Path.Combine(folder, "Texts.resources")))
+            {
+                foreach (DictionaryEntry entry in DS1647ResX.ResourceManager.GetResourceSet(CultureInfo.InvariantCulture, true, true))
+                {
+                    writer.AddResource((string)entry.Key, (string)entry.Value);
+                }
+                writer.AddResource("ChannelSU_Name_2_Idle", "Single Unit Channel 2");
+            }
+            PluginDataManager manager = new PluginDataManager("DS1647", ResourceManager.CreateFileBasedResourceManager("Texts", folder, null));
+            block = NewBlock(true);
+            manager.UpdatePluginTextValues(block, true);
+            manager.AttachParameters(block.ConfigData, "Configuration", "Configuration", 1);
+            Assert.Equal(9, block.ConfigData.Nodes.Count());
+            Assert.NotNull(block.ConfigData.GetNode("Channel 2\\Pin 2"));
+            Assert.NotNull(block.ConfigData.GetNode("Channel 2\\Configuration"));
         }
 
         [Fact]

@@ -174,7 +174,7 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
 
         /// <summary>
         /// Creates or updates the channel and port nodes with their names, descriptions and hardware texts.
-        /// On a single unit the single unit texts stand in for the plain ones where they exist.
+        /// On a single unit the single unit texts stand in for the plain ones where they exist, but for the channel names.
         /// </summary>
         /// <param name="moduleBlock">The module block.</param>
         /// <param name="isSingleUnit">Whether the module is a single unit.</param>
@@ -305,12 +305,13 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
         }
 
         // A channel or module port node stands under the configuration data, any other element under its channel.
+        // A channel keeps its plain name, under which its ports and parameters are found.
         private IConsistentNode EnsureElementNode(IConsistentNode configData, string[] key, bool isSingleUnit)
         {
             IConsistentNode parent = key[0] == ChannelElement || key[0].StartsWith("Mod", StringComparison.Ordinal)
                 ? configData : EnsureNode(configData, this.ChannelName(int.Parse(key[2], CultureInfo.InvariantCulture)));
             string[] nameKey = { key[0], PluginStringLabel.Name.ToString(), key[2], key[3] };
-            return EnsureNode(parent, this.GetText(nameKey, isSingleUnit));
+            return EnsureNode(parent, this.GetText(nameKey, isSingleUnit && key[0] != ChannelElement));
         }
     }
 }
