@@ -268,7 +268,6 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
         public static void PackActualTemperature(double input, ref byte[] output, IConsistentValue actualValue)
         {
             short temp = (short)(input * 16);
-            output = new byte[2];
             output = System.BitConverter.GetBytes(temp);
         }
 
@@ -280,9 +279,9 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
         /// <param name="actualValue">Belonging IConsistentValue.</param>
         public static void TidyActualTemperature(byte[] input, ref double output, IConsistentValue actualValue)
         {
-            short lowByte = System.BitConverter.ToInt16(input, 0);
+            short rawTemperature = System.BitConverter.ToInt16(input, 0);
 
-            output = System.Math.Round(lowByte * 0.0625, 4);
+            output = System.Math.Round(rawTemperature * 0.0625, 4);
         }
 
         /// <summary>
@@ -293,7 +292,7 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
         /// <param name="actualValue">Belonging IConsistentValue.</param>
         public static void PackBytesExecDriverMode(string input, ref byte[] output, IConsistentValue actualValue)
         {
-            IConsistentNode block = actualValue.Parent.Parent.Parent as IConsistentNode;
+            IConsistentNode block = actualValue.Parent.Parent.Parent;
             IConsistentValue[,] runningMode = new IConsistentValue[2, 4];
 
             // get all 8 driver modes for execution
@@ -341,18 +340,18 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
         /// <param name="actualValue">Belonging IConsistentValue.</param>
         public static void PackBytesIdleDriverMode(string input, ref byte[] output, IConsistentValue actualValue)
         {
-            IConsistentNode block = actualValue.Parent.Parent.Parent as IConsistentNode;
-            IConsistentValue[,] runningMode = new IConsistentValue[2, 4];
+            IConsistentNode block = actualValue.Parent.Parent.Parent;
+            IConsistentValue[,] idleMode = new IConsistentValue[2, 4];
 
             // get all 8 driver modes for idle
-            runningMode[0, 0] = block.GetValue("Channel 1\\Configuration\\OutputDriverStateIdleMode");
-            runningMode[0, 1] = block.GetValue("Channel 2\\Configuration\\OutputDriverStateIdleMode");
-            runningMode[0, 2] = block.GetValue("Channel 3\\Configuration\\OutputDriverStateIdleMode");
-            runningMode[0, 3] = block.GetValue("Channel 4\\Configuration\\OutputDriverStateIdleMode");
-            runningMode[1, 0] = block.GetValue("Channel 5\\Configuration\\OutputDriverStateIdleMode");
-            runningMode[1, 1] = block.GetValue("Channel 6\\Configuration\\OutputDriverStateIdleMode");
-            runningMode[1, 2] = block.GetValue("Channel 7\\Configuration\\OutputDriverStateIdleMode");
-            runningMode[1, 3] = block.GetValue("Channel 8\\Configuration\\OutputDriverStateIdleMode");
+            idleMode[0, 0] = block.GetValue("Channel 1\\Configuration\\OutputDriverStateIdleMode");
+            idleMode[0, 1] = block.GetValue("Channel 2\\Configuration\\OutputDriverStateIdleMode");
+            idleMode[0, 2] = block.GetValue("Channel 3\\Configuration\\OutputDriverStateIdleMode");
+            idleMode[0, 3] = block.GetValue("Channel 4\\Configuration\\OutputDriverStateIdleMode");
+            idleMode[1, 0] = block.GetValue("Channel 5\\Configuration\\OutputDriverStateIdleMode");
+            idleMode[1, 1] = block.GetValue("Channel 6\\Configuration\\OutputDriverStateIdleMode");
+            idleMode[1, 2] = block.GetValue("Channel 7\\Configuration\\OutputDriverStateIdleMode");
+            idleMode[1, 3] = block.GetValue("Channel 8\\Configuration\\OutputDriverStateIdleMode");
 
             string valString;
             int coding;
@@ -364,7 +363,7 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
                 for (int j = 3; j >= 0; j--)
                 {
                     // no translation needed, because both interfaces provide same values
-                    valString = runningMode[i, j].Value.ToString();
+                    valString = idleMode[i, j].Value.ToString();
                     coding = mode.IndexOf(valString);
                     output[i] <<= 2;
                     if (coding < 0 || coding >= mode.Count)
@@ -382,9 +381,8 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
         /// <param name="actualValue">Belonging IConsistentValue.</param>
         public static void TidyBytesExecDriverMode(byte[] input, ref string output, IConsistentValue actualValue)
         {
-            IConsistentNode node = actualValue.Parent.Parent as IConsistentNode;
+            IConsistentNode node = actualValue.Parent.Parent;
             char digit = node.Name[8];
-            digit = node.Name.ToString()[8];
             int channelNo = int.Parse(digit.ToString());
             int val; // decoded hardware value
             switch (channelNo)
@@ -427,7 +425,7 @@ namespace torneTec.HostCoreServer.HWSystem.Plugin
         /// <param name="actualValue">Belonging IConsistentValue.</param>
         public static void TidyBytesIdleDriverMode(byte[] input, ref string output, IConsistentValue actualValue)
         {
-            IConsistentNode node = actualValue.Parent.Parent as IConsistentNode;
+            IConsistentNode node = actualValue.Parent.Parent;
 
             char digit = node.Name[8];
             int channelNo = int.Parse(digit.ToString());
